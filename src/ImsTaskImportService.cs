@@ -169,11 +169,6 @@ namespace Com.Welrivex.Service
 
             if (vm.UseBBm) vm.BBmLength = length;
             if (vm.UseTBm) vm.TBmLength = length;
-
-            // These two lines overwrite both lengths even when only one board is in use, so the
-            // checks just above have no effect.
-            vm.BBmLength = length;
-            vm.TBmLength = length;
         }
 
         /// <summary>

@@ -1,0 +1,100 @@
+-- 玻镁板整板信息，useFlag 0 启用
+CREATE TABLE IF NOT EXISTS bmmInfo (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    length INTEGER NOT NULL DEFAULT 0,
+    height INTEGER NOT NULL DEFAULT 0,
+    useFlag INTEGER NOT NULL DEFAULT 0
+);
+
+-- 玻镁板宽度规则，state 0 有效
+CREATE TABLE IF NOT EXISTS bmWidth (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    minWidth INTEGER NOT NULL DEFAULT 0,
+    maxWidth INTEGER NOT NULL DEFAULT 0,
+    bmWidth INTEGER NOT NULL DEFAULT 0,
+    state INTEGER NOT NULL DEFAULT 0
+);
+
+-- IMS 排产任务
+CREATE TABLE IF NOT EXISTS imsTask (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    length REAL NOT NULL DEFAULT 0,
+    width1 REAL NOT NULL DEFAULT 0,
+    thickness REAL NOT NULL DEFAULT 0,
+    rockWoolDensity REAL NOT NULL DEFAULT 0,
+    planQty INTEGER NOT NULL DEFAULT 0,
+    completedQty INTEGER NOT NULL DEFAULT 0,
+    hasMaleGroove INTEGER NOT NULL DEFAULT 0,
+    centerReinforcementQty INTEGER NOT NULL DEFAULT 0,
+    borderReinforcementQty INTEGER NOT NULL DEFAULT 0,
+    pipeCount INTEGER NOT NULL DEFAULT 0,
+    bottomGlassMagnesium TEXT,
+    topGlassMagnesium TEXT,
+    endTime TEXT
+);
+
+-- 生产批次，state 0 待生产 1 生产中 9 完成
+CREATE TABLE IF NOT EXISTS batch (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    bmmId INTEGER NOT NULL DEFAULT 0,
+    imstaskId INTEGER NOT NULL DEFAULT 0,
+    productLength INTEGER NOT NULL DEFAULT 0,
+    productWidth INTEGER NOT NULL DEFAULT 0,
+    productHeight INTEGER NOT NULL DEFAULT 0,
+    productCount INTEGER NOT NULL DEFAULT 0,
+    bmLength INTEGER NOT NULL DEFAULT 0,
+    bmWidth INTEGER NOT NULL DEFAULT 0,
+    bmHeight INTEGER NOT NULL DEFAULT 0,
+    maleFlag INTEGER NOT NULL DEFAULT 0,
+    useBbmFlag INTEGER NOT NULL DEFAULT 0,
+    useYmFlag INTEGER NOT NULL DEFAULT 0,
+    useTBmFlag INTEGER NOT NULL DEFAULT 0,
+    useTopFlag INTEGER NOT NULL DEFAULT 0,
+    content TEXT,
+    completeQty INTEGER NOT NULL DEFAULT 0,
+    state INTEGER NOT NULL DEFAULT 0,
+    createTime TEXT NOT NULL DEFAULT (datetime('now', 'localtime'))
+);
+
+-- 底玻镁转运操作记录
+CREATE TABLE IF NOT EXISTS bbmOp (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    serialNo INTEGER NOT NULL DEFAULT 0,
+    slId INTEGER NOT NULL DEFAULT 0,
+    slLength INTEGER NOT NULL DEFAULT 0,
+    compentLength INTEGER NOT NULL DEFAULT 0,
+    cutLength INTEGER NOT NULL DEFAULT 0,
+    lostFlag INTEGER NOT NULL DEFAULT 0,
+    capId INTEGER NOT NULL DEFAULT 0,
+    capCount INTEGER NOT NULL DEFAULT 0,
+    state INTEGER NOT NULL DEFAULT 0,
+    createTime TEXT NOT NULL DEFAULT (datetime('now', 'localtime'))
+);
+
+-- 面玻镁转运操作记录
+CREATE TABLE IF NOT EXISTS tbmOp (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    serialNo INTEGER NOT NULL DEFAULT 0,
+    slId INTEGER NOT NULL DEFAULT 0,
+    slLength INTEGER NOT NULL DEFAULT 0,
+    compentLength INTEGER NOT NULL DEFAULT 0,
+    cutLength INTEGER NOT NULL DEFAULT 0,
+    lostFlag INTEGER NOT NULL DEFAULT 0,
+    state INTEGER NOT NULL DEFAULT 0,
+    createTime TEXT NOT NULL DEFAULT (datetime('now', 'localtime'))
+);
+
+-- 桁架操作记录
+CREATE TABLE IF NOT EXISTS mainOp (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    batchId INTEGER NOT NULL DEFAULT 0,
+    serialNo INTEGER NOT NULL DEFAULT 0,
+    state INTEGER NOT NULL DEFAULT 0,
+    createTime TEXT NOT NULL DEFAULT (datetime('now', 'localtime'))
+);
+
+-- 历史记录
+CREATE TABLE IF NOT EXISTS his (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    createTime TEXT NOT NULL DEFAULT (datetime('now', 'localtime'))
+);
