@@ -90,7 +90,7 @@ namespace Com.Welrivex.Tests
             try
             {
                 SetP02(4);
-                Thread.Sleep(1600);
+                Thread.Sleep(2000);
                 Assert.Equal(4, Stored("completeQty"));
 
                 SetP02(2);
