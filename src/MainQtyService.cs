@@ -206,7 +206,7 @@ namespace Com.Welrivex.Service
             }
             else
             {
-                var content = b.GetContnet();
+                var content = b.GetContent();
 
                 //面玻镁
                 if (content != null && content.UseTBmFlag == 1)
@@ -237,11 +237,11 @@ namespace Com.Welrivex.Service
         }
 
         /// <summary>
-        /// GetContnet must not return null here; unlike setMainQty, this method has no null check.
+        /// GetContent must not return null here; unlike setMainQty, this method has no null check.
         /// </summary>
         private MainQtyVm CreateMainQtyVmByBatch(Batch b)
         {
-            var content = b.GetContnet();
+            var content = b.GetContent();
 
             // Casting ProductCount to Int16 truncates counts above 32767. The top-board length is
             // the product length minus ProductInterval, so 3000 with an interval of 10 gives 2990.

@@ -36,7 +36,7 @@ namespace Com.Welrivex.Db
         /// <summary>
         /// 解析批次参数，Content 为空时返回 null
         /// </summary>
-        public BatchContent GetContnet()
+        public BatchContent GetContent()
         {
             if (string.IsNullOrEmpty(this.Content))
             {
