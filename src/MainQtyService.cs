@@ -99,10 +99,7 @@ namespace Com.Welrivex.Service
                 {
                     return;
                 }
-                
-                var endTime = DateTime.Now.ToString();
-                
-                if (!DbManager.ImsTask.AddCompletedQty(b.ImstaskId, b.CompleteQty, endTime))
+                if (!DbManager.ImsTask.AddCompletedQty(b.ImstaskId, b.CompleteQty, DateTime.Now.ToString()))
                 {
                     LogHelper.Error(string.Format("完成生产回写排产任务失败，imstaskId:{0}，出板数量:{1}", b.ImstaskId, b.CompleteQty));
                 }
@@ -147,8 +144,7 @@ namespace Com.Welrivex.Service
 
         public void SetMainQty(Batch b)
         {
-            MainQtyVm vm = CreateMainQtyVmByBatch(b);
-            setMainQty(vm, b);
+            setMainQty(CreateMainQtyVmByBatch(b), b);
         }
 
         /// <summary>
@@ -249,12 +245,12 @@ namespace Com.Welrivex.Service
             {
                 ProductCount = (Int16)b.ProductCount,
                 Male = (Int16)b.MaleFlag,
-                ProductLength = (float)b.ProductLength,
-                ProductWidth = (float)b.ProductWidth,
-                ProductHeight = (float)b.ProductHeight,
+                ProductLength = b.ProductLength,
+                ProductWidth = b.ProductWidth,
+                ProductHeight = b.ProductHeight,
                 BbmHeight = (float)content.BBmHeight,
                 TbmHeight = (float)content.TBmHeight,
-                TbmLength = (float)(b.ProductLength - SysParam.ProductInterval),
+                TbmLength = b.ProductLength - SysParam.ProductInterval,
                 TbmWidth = (float)content.TBmWidth,
                 YmHeight = (float)content.YmHeight,
                 YmLength = (float)content.YmLength,
