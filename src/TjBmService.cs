@@ -54,7 +54,7 @@ namespace Com.Welrivex.Service
                 }
                 result.BmmLength = _bmLength;
                 // Only discarded pieces count as waste, summed as their cut lengths.
-                result.LostLength = results.Where(x => x.LostFlag == true).Select(x => x.CutLength).Sum();
+                result.LostLength = results.Where(x => x.LostFlag).Select(x => x.CutLength).Sum();
                 result.IsSuccess = true;
             }
             catch (Exception exp)
