@@ -87,7 +87,7 @@ namespace Com.Welrivex.Service
             // Rock wool needs a center reinforcement of exactly 1 or 2, no border reinforcement
             // and no pipes. A count above 2 turns it off and sets both channels to 0.
             vm.UseYm = ymReinforce && !borderReinf && !pipeExist;
-            if (task.centerReinforcementQty > 2) warnings.Add(string.Format("补强数量 {0} 无对应通道规则，", task.centerReinforcementQty) + "北/南补强通道号按 0 填写，请人工核对");
+            if (task.centerReinforcementQty > 2) warnings.Add(string.Format("补强数量 {0} 无对应通道规则，北/南补强通道号按 0 填写，请人工核对", task.centerReinforcementQty));
             if (ymReinforce && borderReinf) warnings.Add(string.Format("边框补强 {0} 处，按规则不启用岩棉支线", task.borderReinforcementQty));
             if (ymReinforce && pipeExist) warnings.Add(string.Format("穿管数量 {0}，按规则不启用岩棉支线", task.pipeCount));
 
