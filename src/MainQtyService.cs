@@ -11,7 +11,7 @@ namespace Com.Welrivex.Service
     /// </summary>
     public class MainQtyService
     {
-        const string txt_47_Item = "ns=3;s=\"DB_CommFromPC\".\"WriteDownDataReserved_5\"";
+        const string txt_Ym1_Item = "ns=3;s=\"DB_CommFromPC\".\"WriteDownDataReserved_5\"";
         const string txt_Ym_Item = "ns=3;s=\"DB_CommFromPC\".\"RWReinforceChannel\"";
         const string txt_WriteTask_Item = "ns=3;s=\"DB_CommFromPC\".\"bReserved_26\"";
 
@@ -268,7 +268,7 @@ namespace Com.Welrivex.Service
         private void SetYm(float ym1, Int16[] ymArray)
         {
             //容重
-            DeviceManager.Instance.WriteItemValue(txt_47_Item, ym1);
+            DeviceManager.Instance.WriteItemValue(txt_Ym1_Item, ym1);
 
             //数组
             DeviceManager.Instance.WriteItemValueArray(txt_Ym_Item, ymArray);
